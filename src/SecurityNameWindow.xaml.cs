@@ -4,7 +4,6 @@ using Ecng.Xaml;
 
 using StockSharp.Algo;
 using StockSharp.Algo.Candles;
-using StockSharp.Algo.Candles.Compression;
 using StockSharp.Algo.Storages;
 using StockSharp.BusinessEntities;
 using StockSharp.Messages;
