@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -20,7 +21,7 @@ namespace BinDataLoader.Tests
 		}
 
 		[Fact]
-		public void ListReadsBackAsWritten()
+		public void ListReadsBackAsWrittenAndShippedListsAreEmpty()
 		{
 			List<Multiboot.Stock> written = new List<Multiboot.Stock>
 			{
@@ -48,6 +49,9 @@ namespace BinDataLoader.Tests
 			{
 				File.Delete(path);
 			}
+
+			foreach (string list in new[] { "stocks.xml", "futures.xml" })
+				Assert.Empty(Read(Path.Combine(AppContext.BaseDirectory, "MultibootSource", "Finam", list)));
 		}
 	}
 }
