@@ -23,8 +23,8 @@ namespace BinDataLoader
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// Created once at window load over the path shown in the storage label; choosing a new
-        /// folder later updates only the label, so saves keep going to the drive built here.
+        /// Created at window load over the path shown in the storage label; choosing a new folder
+        /// later gives it a drive over that folder, so later saves go there.
         /// </summary>
         private StorageRegistry _storageRegistry;
 
@@ -492,6 +492,7 @@ namespace BinDataLoader
                 if (result == System.Windows.Forms.DialogResult.OK)
                 {
                     this.GuiAsync(() => BinStoragePathLabel.Content = dialog.SelectedPath + "\\");
+                    _storageRegistry.DefaultDrive = new LocalMarketDataDrive((string)BinStoragePathLabel.Content);
                 }
             }
         }
