@@ -310,12 +310,13 @@ namespace BinDataLoader
                 List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, list, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Milti);
                 if (candles == null)
                     return;
-                // Candle sets are matched to instruments by index. GetHistoryCandles skips an
-                // instrument whose download throws, so after a failure the later sets shift onto
-                // the wrong instruments and the last index goes out of range.
+                // Candle sets are matched to instruments by index. GetHistoryCandles gives null for
+                // an instrument whose download throws, so nothing is saved for it.
                 for (int i = 0; i < list.Count; i++)
                 {
                     Security security = list[i];
+                    if (candles[i] == null)
+                        continue;
                     ((IMarketDataStorage)_storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), security, candleTimeFrame)).Save(candles[i]);
                 }
                 MessageBox.Show("Все инструменты сохранёны в " + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem, "Сохранение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -327,7 +328,7 @@ namespace BinDataLoader
                 Security security = GetSecurity(SecurityTextBox.Text.Split('@'));
                 list.Add(security);
                 List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, list, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Single);
-                if (candles == null)
+                if (candles == null || candles[0] == null)
                     return;
                 ((IMarketDataStorage)_storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), list[0], candleTimeFrame)).Save(candles[0]);
                 MessageBox.Show($"Инструмент {list[0]} c таймфеймом {candleTimeFrame} сохранен в Bin Storage", "Сообщение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -400,8 +401,8 @@ namespace BinDataLoader
                 default:
                     throw new Exception("Unknown bootMode");
             }
-            // One entry per security that downloaded; failures are reported and skipped, so the
-            // result can be shorter than the input.
+            // One entry per security, in the input's order; a failure is reported and its entry is
+            // null.
             for (int i = 0; i < securities.Count; i++)
             {
                 Security security2 = securities[i];
@@ -413,6 +414,7 @@ namespace BinDataLoader
                 catch (Exception ex)
                 {
                     MessageBox.Show("Ошибка загрузки инструмента " + security2 + " (" + ex.Message + ")");
+                    list.Add(null);
                 }
             }
             LoadingProgressBar.Dispatcher.Invoke(() => LoadingProgressBar.Value = LoadingProgressBar.Maximum, DispatcherPriority.Background);
