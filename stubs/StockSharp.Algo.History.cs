@@ -1,5 +1,4 @@
-// Stand-in for StockSharp's Finam history source (package StockSharp.Algo.History), which no
-// registry here serves, and for the Finam export server, which can't be reached: it reads Finam's
+// Stand-in for StockSharp's FinamHistorySource, which no registry here serves, and for the Finam export server, which can't be reached: it reads Finam's
 // export layout from FinamData\<security id>.csv beside the program.
 using System;
 using System.Collections.Generic;
@@ -41,8 +40,8 @@ namespace StockSharp.Algo.History.Russian.Finam
 		}
 
 		/// <summary>
-		/// Rows "&lt;TICKER&gt;,&lt;PER&gt;,&lt;DATE&gt;,&lt;TIME&gt;,&lt;OPEN&gt;,&lt;HIGH&gt;,&lt;LOW&gt;,&lt;CLOSE&gt;,&lt;VOL&gt;" after a
-		/// header line, whose day lies from from to to, both days included.
+		/// The instrument's rows of Finam's export layout (TICKER, PER, DATE, TIME, OPEN, HIGH, LOW,
+		/// CLOSE, VOL, after a header line) whose day lies from from to to, both days included.
 		/// </summary>
 		public IEnumerable<TimeFrameCandleMessage> GetCandles(Security security, TimeSpan timeFrame, DateTime from, DateTime to)
 		{
