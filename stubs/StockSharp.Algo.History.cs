@@ -1,5 +1,6 @@
-// Stand-in for StockSharp's FinamHistorySource, which no registry here serves, and for the Finam export server, which can't be reached: it reads Finam's
-// export layout from FinamData\<security id>.csv beside the program.
+// Stand-in for StockSharp's FinamHistorySource, which no registry here serves, and for the Finam
+// export server, which can't be reached: it reads Finam's export layout from
+// FinamData\<security id>.csv beside the program.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
