@@ -20,16 +20,16 @@ namespace StockSharp.BusinessEntities
 
 		public static readonly ExchangeBoard Forts = new ExchangeBoard("FORTS");
 
-		public string Code { get; }
+		private readonly string _code;
 
 		private ExchangeBoard(string code)
 		{
-			Code = code;
+			_code = code;
 		}
 
 		public override string ToString()
 		{
-			return Code;
+			return _code;
 		}
 	}
 }
