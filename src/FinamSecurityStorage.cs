@@ -9,7 +9,7 @@ namespace BinDataLoader
 	class FinamSecurityStorage : CollectionSecurityProvider, ISecurityStorage
 	{
 		List<Security> list;
-		public FinamSecurityStorage(List<Security> list)
+		public FinamSecurityStorage(List<Security> list) : base(list)
 		{
 			this.list = list;
 		}
