@@ -211,6 +211,8 @@ namespace BinDataLoader
 
         private void WriteMultibootList(string xmlPath, List<Multiboot.Stock> securities)
         {
+            // Resolved against the executable's folder, where ReadMultibootList reads the list.
+            xmlPath = GetBinDataLoaderDirectory(Process.GetProcessById(Process.GetCurrentProcess().Id).MainModule.FileName.Split('\\')) + xmlPath;
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<Multiboot.Stock>));
             if (!File.Exists(xmlPath))
                 File.Create(xmlPath).Close();
@@ -480,7 +482,7 @@ namespace BinDataLoader
 
         private void OpenMultibootFileButton_Click(object sender, RoutedEventArgs e)
         {
-            string fullPath = Path.GetFullPath(OpenMultibootFileButton.Content.ToString());
+            string fullPath = GetBinDataLoaderDirectory(Process.GetProcessById(Process.GetCurrentProcess().Id).MainModule.FileName.Split('\\')) + OpenMultibootFileButton.Content;
             fullPath = fullPath.Replace("Open ", "MultibootSource\\");
             Process.Start(fullPath);
         }
