@@ -342,10 +342,10 @@ namespace BinDataLoader
                     while (true)
                     {
                         SecurityNameWindow securityNameWindow = new SecurityNameWindow();
+                        securityNameWindow.WarningGroupBox.Content = "This security is not added to " + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem + ". Set the security name.";
                         bool? flag = securityNameWindow.ShowDialog();
                         if (flag.GetValueOrDefault() && flag.HasValue)
                         {
-                            securityNameWindow.WarningGroupBox.Content = "This security is not added to " + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem + ". Set the security name.";
                             securityNameText = securityNameWindow.SecurityNameTextBox.Text;
                             break;
                         }
