@@ -177,11 +177,11 @@ namespace BinDataLoader
 
         /// <summary>
         /// Returns the token after "-key" and advances i past the pair. A key given as the last
-        /// token makes the index step past the array end and throw.
+        /// token has no value and is skipped like an unrecognised one.
         /// </summary>
         private string GetArg(string keyArg, string[] rawArgs, ref int i)
         {
-            if (i >= rawArgs.Length)
+            if (i + 1 >= rawArgs.Length)
                 return null;
             if (rawArgs[i] == "-" + keyArg)
             {
