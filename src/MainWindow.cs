@@ -432,7 +432,7 @@ namespace BinDataLoader
                 Id = stock.Id
             };
             string board = stock.Board;
-            security.Board = GetExchangeBroad(board.Split(' ')[0]);
+            security.Board = GetExchangeBoard(board.Split(' ')[0]);
             return security;
         }
 
@@ -441,11 +441,11 @@ namespace BinDataLoader
             return new Security
             {
                 Id = SecurityTextBox.Text,
-                Board = GetExchangeBroad(securityText[1])
+                Board = GetExchangeBoard(securityText[1])
             };
         }
 
-        private ExchangeBoard GetExchangeBroad(string board)
+        private ExchangeBoard GetExchangeBoard(string board)
         {
             switch (board)
             {
@@ -487,7 +487,7 @@ namespace BinDataLoader
             Process.Start(fullPath);
         }
 
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void SetBinStoragePathMenuItem_Click(object sender, RoutedEventArgs e)
         {
             using (var dialog = new System.Windows.Forms.FolderBrowserDialog())
             {

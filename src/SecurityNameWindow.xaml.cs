@@ -31,21 +31,21 @@ namespace BinDataLoader
 			Close();
 		}
 
-		private void OrdinarySharesTamplateButton_Click(object sender, RoutedEventArgs e)
+		private void OrdinarySharesTemplateButton_Click(object sender, RoutedEventArgs e)
 		{
 			// Each template button copies its own caption into the name box, so editing a button's
 			// Content in the XAML changes the inserted text.
-			SecurityNameTextBox.Text = OrdinarySharesTamplateButton.Content.ToString();
+			SecurityNameTextBox.Text = OrdinarySharesTemplateButton.Content.ToString();
 		}
 
-		private void PreferredSharesTamplateButton_Click(object sender, RoutedEventArgs e)
+		private void PreferredSharesTemplateButton_Click(object sender, RoutedEventArgs e)
 		{
-			SecurityNameTextBox.Text = PreferredSharesTamplateButton.Content.ToString();
+			SecurityNameTextBox.Text = PreferredSharesTemplateButton.Content.ToString();
 		}
 
-		private void FuturesContractTamplateButton_Click(object sender, RoutedEventArgs e)
+		private void FuturesContractTemplateButton_Click(object sender, RoutedEventArgs e)
 		{
-			SecurityNameTextBox.Text = FuturesContractTamplateButton.Content.ToString();
+			SecurityNameTextBox.Text = FuturesContractTemplateButton.Content.ToString();
 		}
 
 
