@@ -199,10 +199,10 @@ namespace BinDataLoader
             {
                 // Keys are matched in lower case, for example "-security" or "-from"; "-Security"
                 // does not match.
-                string text = GetArg(keyArg.ToString().ToLower(), rawArgs, ref i);
-                if (text != null)
+                string value = GetArg(keyArg.ToString().ToLower(), rawArgs, ref i);
+                if (value != null)
                 {
-                    args.Add(keyArg, text);
+                    args.Add(keyArg, value);
                     return true;
                 }
             }
@@ -212,7 +212,7 @@ namespace BinDataLoader
         private void WriteMultibootList(string xmlPath, List<Multiboot.Stock> securities)
         {
             // Resolved against the executable's folder, where ReadMultibootList reads the list.
-            xmlPath = GetBinDataLoaderDirectory(Process.GetProcessById(Process.GetCurrentProcess().Id).MainModule.FileName.Split('\\')) + xmlPath;
+            xmlPath = GetBinDataLoaderDirectory(Process.GetCurrentProcess().MainModule.FileName.Split('\\')) + xmlPath;
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<Multiboot.Stock>));
             if (!File.Exists(xmlPath))
                 File.Create(xmlPath).Close();
@@ -244,20 +244,19 @@ namespace BinDataLoader
         {
             // The list path is resolved against the folder of the running executable, not the
             // current directory.
-            string bspPath = GetBinDataLoaderDirectory(Process.GetProcessById(Process.GetCurrentProcess().Id).MainModule.FileName.Split('\\'));
+            string binDataLoaderDirectory = GetBinDataLoaderDirectory(Process.GetCurrentProcess().MainModule.FileName.Split('\\'));
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<Multiboot.Stock>));
             // A missing list file is created with an empty list, so a first run reads zero
             // instruments instead of failing.
-            if (!File.Exists(bspPath + multibootXmlPath))
+            if (!File.Exists(binDataLoaderDirectory + multibootXmlPath))
             {
-                File.Create(bspPath + multibootXmlPath).Close();
-                using (StreamWriter textWriter = new StreamWriter(bspPath + multibootXmlPath, append: false, Encoding.Unicode))
+                File.Create(binDataLoaderDirectory + multibootXmlPath).Close();
+                using (StreamWriter textWriter = new StreamWriter(binDataLoaderDirectory + multibootXmlPath, append: false, Encoding.Unicode))
                 {
-                    List<Multiboot.Stock> o = new List<Multiboot.Stock>();
-                    xmlSerializer.Serialize(textWriter, o);
+                    xmlSerializer.Serialize(textWriter, new List<Multiboot.Stock>());
                 }
             }
-            using (StreamReader textReader = new StreamReader(bspPath + multibootXmlPath))
+            using (StreamReader textReader = new StreamReader(binDataLoaderDirectory + multibootXmlPath))
             {
                 return (List<Multiboot.Stock>)xmlSerializer.Deserialize(textReader);
             }
@@ -270,12 +269,12 @@ namespace BinDataLoader
         /// </summary>
         private string GetBinDataLoaderDirectory(string[] binDataLoaderPath)
         {
-            string text = "";
+            string directory = "";
             for (int i = 0; i < binDataLoaderPath.Length; i++)
             {
                 if (binDataLoaderPath[i] == "BinDataLoader.exe" || binDataLoaderPath[i] == "BinDataLoader.vshost.exe")
-                    return text;
-                text = text + binDataLoaderPath[i] + "\\";
+                    return directory;
+                directory = directory + binDataLoaderPath[i] + "\\";
             }
             throw new Exception("BinDataLoader.exe not found");
         }
@@ -297,29 +296,29 @@ namespace BinDataLoader
 
         private void SaveBinDataButton_Click(object sender, RoutedEventArgs e)
         {
-            List<Security> list = new List<Security>();
-            List<Multiboot.Stock> list2 = new List<Multiboot.Stock>();
+            List<Security> securities = new List<Security>();
+            List<Multiboot.Stock> stocks = new List<Multiboot.Stock>();
             // The relative list path is "MultibootSource\\<history source>\\<list file>", for
             // example "MultibootSource\\Finam\\stocks.xml".
-            string text = "MultibootSource\\" + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem;
+            string multibootXmlPath = "MultibootSource\\" + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem;
             if (UseMultibootMenuItem.IsChecked)
             {
-                list2 = ReadMultibootList(text);
-                foreach (Multiboot.Stock item in list2)
+                stocks = ReadMultibootList(multibootXmlPath);
+                foreach (Multiboot.Stock item in stocks)
                 {
-                    list.Add(GetSecurity(item));
+                    securities.Add(GetSecurity(item));
                 }
-                List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, list, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Milti);
+                List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, securities, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Milti);
                 if (candles == null)
                     return;
                 // Candle sets are matched to instruments by index. GetHistoryCandles gives null for
                 // an instrument whose download throws, so nothing is saved for it.
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < securities.Count; i++)
                 {
-                    Security security = list[i];
+                    Security security = securities[i];
                     if (candles[i] == null)
                         continue;
-                    ((IMarketDataStorage)_storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), security, candleTimeFrame)).Save(candles[i]);
+                    _storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), security, candleTimeFrame).Save(candles[i]);
                 }
                 MessageBox.Show("Все инструменты сохранёны в " + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem, "Сохранение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
@@ -328,13 +327,13 @@ namespace BinDataLoader
                 // The text is expected as "id@board", for example "SBER@TQBR". The whole text
                 // becomes the security id, and only the part after '@' picks the board.
                 Security security = GetSecurity(SecurityTextBox.Text.Split('@'));
-                list.Add(security);
-                List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, list, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Single);
+                securities.Add(security);
+                List<IEnumerable<TimeFrameCandleMessage>> candles = DownloadHistoryCandles((HistorySource)HistorySourceComboBox.SelectedItem, securities, Enumeration.CandleType.TimeFrame, candleTimeFrame, StartDatePicker.SelectedDate.Value, EndDatePicker.SelectedDate.Value, BootMode.Single);
                 if (candles == null || candles[0] == null)
                     return;
-                ((IMarketDataStorage)_storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), list[0], candleTimeFrame)).Save(candles[0]);
-                MessageBox.Show($"Инструмент {list[0]} c таймфеймом {candleTimeFrame} сохранен в Bin Storage", "Сообщение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                if (IsUpdateMultibootList(text, SecurityTextBox.Text, ref list2))
+                _storageRegistry.GetCandleStorage(typeof(TimeFrameCandle), securities[0], candleTimeFrame).Save(candles[0]);
+                MessageBox.Show($"Инструмент {securities[0]} c таймфеймом {candleTimeFrame} сохранен в Bin Storage", "Сообщение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                if (IsUpdateMultibootList(multibootXmlPath, SecurityTextBox.Text, ref stocks))
                 {
                     string securityNameText = null;
                     // The dialog is shown again until it is confirmed, so cancelling cannot skip
@@ -343,15 +342,14 @@ namespace BinDataLoader
                     {
                         SecurityNameWindow securityNameWindow = new SecurityNameWindow();
                         securityNameWindow.WarningGroupBox.Content = "This security is not added to " + HistorySourceComboBox.SelectedItem + "\\" + SecuritySourceComboBox.SelectedItem + ". Set the security name.";
-                        bool? flag = securityNameWindow.ShowDialog();
-                        if (flag.GetValueOrDefault() && flag.HasValue)
+                        if (securityNameWindow.ShowDialog() == true)
                         {
                             securityNameText = securityNameWindow.SecurityNameTextBox.Text;
                             break;
                         }
                     }
-                    list2.Add(new Multiboot.Stock(securityNameText, security.Id, security.Board.ToString()));
-                    WriteMultibootList(text, list2);
+                    stocks.Add(new Multiboot.Stock(securityNameText, security.Id, security.Board.ToString()));
+                    WriteMultibootList(multibootXmlPath, stocks);
                     MessageBox.Show("Инструмент с id " + SecurityTextBox.Text + " сохранён в Source\\Security.xml", "Сохранение", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
                 // Only an unattended run from command-line arguments closes the window; button
@@ -376,13 +374,12 @@ namespace BinDataLoader
         private List<IEnumerable<TimeFrameCandleMessage>> GetHistoryCandles(FinamHistorySource historySource, FinamSecurityStorage securityStorage, List<Security> securities, TimeSpan timeFrame, DateTime from, DateTime to, BootMode bootMode, ProgressBar loadingProgressBar, bool isSaveRequestedData)
         {
             int step = 1;
-            Security security = new Security();
-            List<IEnumerable<TimeFrameCandleMessage>> list = new List<IEnumerable<TimeFrameCandleMessage>>();
+            Security criteria = new Security();
+            List<IEnumerable<TimeFrameCandleMessage>> candles = new List<IEnumerable<TimeFrameCandleMessage>>();
             if (isSaveRequestedData)
                 historySource.DumpFolder = "HistoryData";
             LoadingProgressBar.Dispatcher.Invoke(() => LoadingProgressBar.Value = LoadingProgressBar.Minimum, DispatcherPriority.Background);
             LoadingLabel.Dispatcher.Invoke(() => LoadingLabel.Content = LoadingProgressBar.Value + "%", DispatcherPriority.Background);
-            List<IEnumerable<TimeFrameCandleMessage>> result;
             switch (bootMode)
             {
                 case BootMode.Single:
@@ -391,11 +388,11 @@ namespace BinDataLoader
                         // instrument arrives; Multi mode never stops early and walks the whole
                         // security list.
                         bool hasSecurityDownloaded = false;
-                        historySource.Refresh(securityStorage, security, (Security loadedSecurity) => hasSecurityDownloaded = IsUpdateLoadingProgressBar(loadedSecurity, securities[0], step++), () => hasSecurityDownloaded);
+                        historySource.Refresh(securityStorage, criteria, (Security loadedSecurity) => hasSecurityDownloaded = IsUpdateLoadingProgressBar(loadedSecurity, securities[0], step++), () => hasSecurityDownloaded);
                         break;
                     }
                 case BootMode.Milti:
-                    historySource.Refresh(securityStorage, security, delegate (Security loadedSecurity)
+                    historySource.Refresh(securityStorage, criteria, delegate (Security loadedSecurity)
                     {
                         UpdateLoadingProgressBar(loadedSecurity, step++);
                     }, () => false);
@@ -407,22 +404,20 @@ namespace BinDataLoader
             // null.
             for (int i = 0; i < securities.Count; i++)
             {
-                Security security2 = securities[i];
+                Security security = securities[i];
                 try
                 {
-                    IEnumerable<TimeFrameCandleMessage> collection = historySource.GetCandles(security2, timeFrame, from, to);
-                    list.Add(collection);
+                    candles.Add(historySource.GetCandles(security, timeFrame, from, to));
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show("Ошибка загрузки инструмента " + security2 + " (" + ex.Message + ")");
-                    list.Add(null);
+                    MessageBox.Show("Ошибка загрузки инструмента " + security + " (" + ex.Message + ")");
+                    candles.Add(null);
                 }
             }
             LoadingProgressBar.Dispatcher.Invoke(() => LoadingProgressBar.Value = LoadingProgressBar.Maximum, DispatcherPriority.Background);
             LoadingLabel.Dispatcher.Invoke(() => LoadingLabel.Content = LoadingProgressBar.Value + "%", DispatcherPriority.Background);
-            result = list;
-            return result;
+            return candles;
         }
 
         private Security GetSecurity(Multiboot.Stock stock)
@@ -431,8 +426,7 @@ namespace BinDataLoader
             {
                 Id = stock.Id
             };
-            string board = stock.Board;
-            security.Board = GetExchangeBoard(board.Split(' ')[0]);
+            security.Board = GetExchangeBoard(stock.Board.Split(' ')[0]);
             return security;
         }
 
@@ -482,7 +476,7 @@ namespace BinDataLoader
 
         private void OpenMultibootFileButton_Click(object sender, RoutedEventArgs e)
         {
-            string fullPath = GetBinDataLoaderDirectory(Process.GetProcessById(Process.GetCurrentProcess().Id).MainModule.FileName.Split('\\')) + OpenMultibootFileButton.Content;
+            string fullPath = GetBinDataLoaderDirectory(Process.GetCurrentProcess().MainModule.FileName.Split('\\')) + OpenMultibootFileButton.Content;
             fullPath = fullPath.Replace("Open ", "MultibootSource\\");
             Process.Start(fullPath);
         }
